@@ -41,10 +41,10 @@ namespace DorvoBex
 
 			
 			this.valderioData_Master = appsettings;
-			// The image path is AppPath and ImageToLoad joined with a backslash; if the file
-			// cannot be loaded the constructor throws and no form is made.
+			// The image path is AppPath and ImageToLoad joined with the system's separator; if the
+			// file cannot be loaded the constructor throws and no form is made.
 			image_Background = new Bitmap(
-				string.Format("{0}\\{1}", valderioData_Master.AppPath, valderioData_Master.ImageToLoad)
+				System.IO.Path.Combine(valderioData_Master.AppPath, valderioData_Master.ImageToLoad)
 				);
 			
 
@@ -142,6 +142,7 @@ namespace DorvoBex
 			this.Controls.Add(this.button_OK);
 			this.Controls.Add(this.checkBox_NeverDisplaySplash);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+			this.KeyPreview = true;
 			this.Name = "DorvoBex_Form";
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;

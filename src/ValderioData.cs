@@ -224,7 +224,7 @@ namespace DorvoBex
             // on the same row as the checkbox.
             i_Location_Button_OK_X              = i_SizeOfWindow_Width - 75;
             i_Location_Button_OK_Y              = i_SizeOfWindow_Height - 35;
-            b_DisplayCheckBox                   = true;
+            b_DisplayButton_OK                  = true;
 
             // Counted in seconds, so this default is 8 seconds.
             i_SecondsToLive                     = 8;
