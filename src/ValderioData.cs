@@ -240,12 +240,13 @@ namespace DorvoBex
 			try
 			{
                 XmlSerializer valderioDataDeSerializer    = new XmlSerializer( typeof( ValderioData) );
-				FileStream filestream_Config             = new FileStream( stringPath, FileMode.Open, FileAccess.Read );
-				// The XmlSerializer builds a new object through the default constructor and
-				// overwrites only the elements present in the file, so any setting missing from
-				// the XML keeps its constructor default.
-				tempForReturn                           = (ValderioData) valderioDataDeSerializer.Deserialize( filestream_Config );
-				filestream_Config.Close();
+				using ( FileStream filestream_Config     = new FileStream( stringPath, FileMode.Open, FileAccess.Read ) )
+				{
+					// The XmlSerializer builds a new object through the default constructor and
+					// overwrites only the elements present in the file, so any setting missing from
+					// the XML keeps its constructor default.
+					tempForReturn                       = (ValderioData) valderioDataDeSerializer.Deserialize( filestream_Config );
+				}
 			} // end of try
 			catch ( Exception ex )
 			{

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Reflection;
+using System.Windows.Forms;
 using Xunit;
 using DorvoBex;
 
@@ -38,6 +39,24 @@ namespace DorvoBex.Tests
 			foreach (PropertyInfo propertyInfo in typeof(ValderioData).GetProperties())
 				if (propertyInfo.Name != "SecondsToLive" && propertyInfo.Name != "DisplayCheckBox")
 					Assert.Equal(propertyInfo.GetValue(valderioData_Default), propertyInfo.GetValue(valderioData_Read));
+		}
+
+		[Fact]
+		public void MalformedFile_GivesTheDefaults_AndReleasesTheFile()
+		{
+			string stringPath = Path.Combine(TestHome.action_NewFolder(), "configuration.txt");
+			File.WriteAllText(stringPath, "<ValderioData><SecondsToLive>3");
+			// The failure is shown in a message box; this timer closes it.
+			Timer timer_CloseMessage = new Timer();
+			timer_CloseMessage.Interval = 500;
+			timer_CloseMessage.Tick += delegate { foreach (Form form in new System.Collections.ArrayList(Application.OpenForms)) form.Close(); };
+			timer_CloseMessage.Start();
+
+			ValderioData valderioData_Read = ValderioData.action_Serialize_Parse(stringPath);
+			timer_CloseMessage.Dispose();
+
+			Assert.Equal(8, valderioData_Read.SecondsToLive);
+			File.WriteAllText(stringPath, "");
 		}
 	}
 }
