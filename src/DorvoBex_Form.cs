@@ -177,16 +177,17 @@ namespace DorvoBex
 					MessageBox.Show("Invalid registry key. Valid values are: CurrentUser, LocalMachine, Users");
 					RegKey = Microsoft.Win32.Registry.CurrentUser;
 				}
-				Microsoft.Win32.RegistryKey subKey = RegKey.OpenSubKey(valderioData_Master.Registry_Path);
-				
-				// A missing key leaves subKey null and a missing value returns null, so either
-				// throws here and the catch shows the splash.
-				string gotback = subKey.GetValue(valderioData_Master.Registry_KeyValue_ForCheckbox).ToString();
-				// Only the exact string "0" means show; any other stored value means hide.
-				if (string.Compare(gotback, "0") == 0) //sHide is false
-					return false;
-				else
-					return true;		
+				using (Microsoft.Win32.RegistryKey subKey = RegKey.OpenSubKey(valderioData_Master.Registry_Path))
+				{
+					// A missing key leaves subKey null and a missing value returns null, so either
+					// throws here and the catch shows the splash.
+					string gotback = subKey.GetValue(valderioData_Master.Registry_KeyValue_ForCheckbox).ToString();
+					// Only the exact string "0" means show; any other stored value means hide.
+					if (string.Compare(gotback, "0") == 0) //sHide is false
+						return false;
+					else
+						return true;		
+				}
 			}
 			catch (Exception)
 			{
@@ -216,12 +217,13 @@ namespace DorvoBex
 				}
 				// Opened writable; the int 1 or 0 is stored and read back through ToString as "1"
 				// or "0".
-				Microsoft.Win32.RegistryKey subKey = RegKey.OpenSubKey(valderioData_Master.Registry_Path, true);
-				
-				if (bStatus == true)
-					subKey.SetValue(valderioData_Master.Registry_KeyValue_ForCheckbox, 1);
-				else
-					subKey.SetValue(valderioData_Master.Registry_KeyValue_ForCheckbox, 0);
+				using (Microsoft.Win32.RegistryKey subKey = RegKey.OpenSubKey(valderioData_Master.Registry_Path, true))
+				{
+					if (bStatus == true)
+						subKey.SetValue(valderioData_Master.Registry_KeyValue_ForCheckbox, 1);
+					else
+						subKey.SetValue(valderioData_Master.Registry_KeyValue_ForCheckbox, 0);
+				}
 
 			}
 			catch (Exception except)

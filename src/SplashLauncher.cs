@@ -66,8 +66,9 @@ namespace DorvoBex
 				}
 
                 RegistryKey nrmlPmctKey		= aRegistryBase;
-				RegistryKey nrmlSubKey		= nrmlPmctKey.OpenSubKey(valderioData.Registry_Path);
-				string stringShowSplash		= nrmlSubKey.GetValue(valderioData.Registry_KeyValue_ForCheckbox).ToString();
+				string stringShowSplash;
+				using (RegistryKey nrmlSubKey	= nrmlPmctKey.OpenSubKey(valderioData.Registry_Path))
+					stringShowSplash		= nrmlSubKey.GetValue(valderioData.Registry_KeyValue_ForCheckbox).ToString();
 
 				// Only the exact string "0" shows the splash; any other stored value skips it.
 				if(String.Compare(stringShowSplash, "0")==0)
@@ -112,8 +113,8 @@ namespace DorvoBex
 
 						// CreateSubKey opens the key if it already exists, so this also works when
 						// only the value was missing.
-						RegistryKey taregetKey = aRegistryBase.CreateSubKey(valderioData.Registry_Path);
-						taregetKey.SetValue(valderioData.Registry_KeyValue_ForCheckbox,0);
+						using (RegistryKey taregetKey = aRegistryBase.CreateSubKey(valderioData.Registry_Path))
+							taregetKey.SetValue(valderioData.Registry_KeyValue_ForCheckbox,0);
 					}
 					catch(System.Exception StandardException)
 					{

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -103,10 +104,15 @@ namespace DorvoBex.Tests
 				CheckBox checkBox = TestHome.Field<CheckBox>(form, "checkBox_NeverDisplaySplash");
 				RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(valderioData.Registry_Path);
 
+				// Mono's hive file, written when the key is closed.
+				string stringValues = Path.Combine(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), "LocalMachine", valderioData.Registry_Path.ToLowerInvariant().Replace('\\', '/'), "values.xml");
+
 				checkBox.Checked = true;
 				Assert.Equal(1, registryKey.GetValue(valderioData.Registry_KeyValue_ForCheckbox));
+				Assert.Contains(">1<", File.ReadAllText(stringValues));
 				checkBox.Checked = false;
 				Assert.Equal(0, registryKey.GetValue(valderioData.Registry_KeyValue_ForCheckbox));
+				Assert.Contains(">0<", File.ReadAllText(stringValues));
 			}
 		}
 	}
