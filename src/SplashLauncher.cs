@@ -23,11 +23,10 @@ namespace DorvoBex
 
 			try
 			{
-				RegistryKey nrmlPmctKey		= Registry.LocalMachine;
-				RegistryKey nrmlSubKey		= nrmlPmctKey.OpenSubKey("SOFTWARE\\PelsaTor\\EvlaRia Manager Demo");
+				RegistryKey subKey			= Registry.LocalMachine.OpenSubKey("SOFTWARE\\PelsaTor\\EvlaRia Manager Demo");
 				// Any failure here, such as a missing key, a missing value, or no access, leaves
 				// the hard-coded home directory in place.
-				string homeDir			    = nrmlSubKey.GetValue("AppPath").ToString();
+				string homeDir			    = subKey.GetValue("AppPath").ToString();
 				int l						= homeDir.LastIndexOf("\\");
 				// Keeps the parent folder of the stored path, so "C:\\A\\B\\tour.exe" becomes
 				// "C:\\A\\B". With no backslash, l is -1 and Substring throws, which also keeps
@@ -65,10 +64,9 @@ namespace DorvoBex
 					aRegistryBase=Registry.CurrentUser;
 				}
 
-                RegistryKey nrmlPmctKey		= aRegistryBase;
 				string stringShowSplash;
-				using (RegistryKey nrmlSubKey	= nrmlPmctKey.OpenSubKey(valderioData.Registry_Path))
-					stringShowSplash		= nrmlSubKey.GetValue(valderioData.Registry_KeyValue_ForCheckbox).ToString();
+				using (RegistryKey subKey	= aRegistryBase.OpenSubKey(valderioData.Registry_Path))
+					stringShowSplash		= subKey.GetValue(valderioData.Registry_KeyValue_ForCheckbox).ToString();
 
 				// Only the exact string "0" shows the splash; any other stored value skips it.
 				if(String.Compare(stringShowSplash, "0")==0)
@@ -113,8 +111,8 @@ namespace DorvoBex
 
 						// CreateSubKey opens the key if it already exists, so this also works when
 						// only the value was missing.
-						using (RegistryKey taregetKey = aRegistryBase.CreateSubKey(valderioData.Registry_Path))
-							taregetKey.SetValue(valderioData.Registry_KeyValue_ForCheckbox,0);
+						using (RegistryKey targetKey = aRegistryBase.CreateSubKey(valderioData.Registry_Path))
+							targetKey.SetValue(valderioData.Registry_KeyValue_ForCheckbox,0);
 					}
 					catch(System.Exception StandardException)
 					{
