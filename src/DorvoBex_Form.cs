@@ -17,7 +17,7 @@ namespace DorvoBex
 		private System.ComponentModel.IContainer components = null;
 		
 		#region "From XML config file"
-		private ValderioData 		valderioData_Master;	//Original data, read in from Settings.xml
+		private ValderioData 		valderioData_Master;	//Original data, read in from configuration.txt
 		#endregion
 
 		#region "Main declarations"

@@ -258,7 +258,7 @@ namespace DorvoBex
 				MessageBox.Show( tempString, "Exception: Reading configuration file");
 			} // end of catch
 			return tempForReturn;
-		}	// end of action_Serialize
+		}	// end of action_Serialize_Parse
 		
 		/////////////////////////////////////////////////////////////////////
 		public static void action_Serialize_Output(
@@ -282,7 +282,7 @@ namespace DorvoBex
 				// Errors are only reported; the caller gets no indication that the write failed.
 				MessageBox.Show(tempString, "Exception: Creating configuration file");
 			}
-		}  // end of action_Serialize
+		}  // end of action_Serialize_Output
 
     } // end of class
 
